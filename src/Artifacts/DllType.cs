@@ -1,0 +1,11 @@
+namespace ALMUninstaller.Artifacts
+{
+    /// <summary>
+    /// Distinguishes native from managed DLLs.
+    /// </summary>
+    public enum DllType
+    {
+        Native,
+        Managed,
+    }
+}

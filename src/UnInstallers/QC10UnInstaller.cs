@@ -1,0 +1,32 @@
+#region
+
+using ALMUninstaller.Artifacts;
+using ALMUninstaller.Detection;
+using ALMUninstaller.Handlers;
+using ALMUninstaller.Properties;
+
+
+#endregion
+
+namespace ALMUninstaller.UnInstallers
+{
+    public class QC10UnInstaller : UnInstaller
+    {
+        protected override SetupIniFile GetSetupIniFile(Installation installation)
+        {
+            SetupIniFile iniFile = null;
+            foreach (IInstallArtifact artifact in installation.Artifacts)
+            {
+                if (artifact is FolderArtifact)
+                {
+                    // The ini comes from an embedded resource written to a temp file, paired with
+                    // the first folder artifact.
+                    string tempFile = SystemUtil.GetTempFileWithContent(Resources.QC10SetupFile);
+                    iniFile = new SetupIniFile(tempFile, ((FolderArtifact)artifact).Folder);
+                    break;
+                }
+            }
+            return iniFile;
+        }
+    }
+}
