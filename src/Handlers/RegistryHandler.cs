@@ -228,7 +228,7 @@ namespace ALMUninstaller.Handlers
         /// Delete the sub-key from its parent.
         /// </summary>
         /// <param name="key"></param>
-        private static void DeleteKey(RegistryKey key)
+        internal static void DeleteKey(RegistryKey key)
         {
             try
             {
