@@ -60,7 +60,6 @@ namespace ALMUninstaller
                     {
                         if (SystemUtil.ArePathsEqual(((FolderArtifact)artifact).Folder, commonPath))
                         {
-                            installation.IsRegistered = true;
                             commonInstallation = installation;
                             break;
                         }
@@ -70,6 +69,7 @@ namespace ALMUninstaller
 
             if (commonInstallation != null)
             {
+                commonInstallation.IsRegistered = true;
                 installations.Remove(commonInstallation);
                 installations.Insert(0, commonInstallation);
             }

@@ -100,6 +100,11 @@ namespace ALMUninstaller.Tests
             Assert.DoesNotContain(leftovers, path => Directory.Exists(path) || File.Exists(path));
             Assert.True(Directory.Exists(unrelated));
             Assert.Contains("No installations were found.", machine.Run("/detect"));
+
+            var bare = new TestMachine();
+            string classWithNoPath = bare.AddKey("ClassesRoot", "CLSID/" + LOADER_CLASS + "/InprocServer32");
+            bare.Run("/cleanup");
+            Assert.False(Directory.Exists(classWithNoPath));
         }
 
         [Fact]

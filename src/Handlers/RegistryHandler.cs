@@ -173,7 +173,9 @@ namespace ALMUninstaller.Handlers
 
             if (classKey != null)
             {
-                return classKey.GetValue(string.Empty).ToString();
+                string path = Convert.ToString(classKey.GetValue(string.Empty));
+                classKey.Close();
+                return path;
             }
             return string.Empty;
         }
@@ -240,11 +242,18 @@ namespace ALMUninstaller.Handlers
                 
                 Logger.Instance.Write("Sub key name: {0}", subKeyName);
 
-                GetParent(key).DeleteSubKeyTree(subKeyName);
+                using (RegistryKey parent = GetParent(key))
+                {
+                    parent.DeleteSubKeyTree(subKeyName);
+                }
             }
             catch (Exception e)
             {
                 Logger.Instance.Write(e);
+            }
+            finally
+            {
+                key.Close();
             }
         }
 
@@ -267,6 +276,7 @@ namespace ALMUninstaller.Handlers
                     Logger.Instance.Write("Removing loader leftovers from registry");
                     codeStoreKey.DeleteSubKeyTree(key);
                 }
+                codeStoreKey.Close();
             }
         }
     }

@@ -1,5 +1,6 @@
 #region
 
+using System.IO;
 using ALMUninstaller.Artifacts;
 using ALMUninstaller.Detection;
 using ALMUninstaller.Handlers;
@@ -20,9 +21,10 @@ namespace ALMUninstaller.UnInstallers
                 if (artifact is FolderArtifact)
                 {
                     // The ini comes from an embedded resource written to a temp file, paired with
-                    // the first folder artifact.
+                    // the first folder artifact; the file is read whole, then deleted.
                     string tempFile = SystemUtil.GetTempFileWithContent(Resources.QC10SetupFile);
                     iniFile = new SetupIniFile(tempFile, ((FolderArtifact)artifact).Folder);
+                    File.Delete(tempFile);
                     break;
                 }
             }
