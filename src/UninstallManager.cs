@@ -86,13 +86,11 @@ namespace ALMUninstaller
             // Runs before connectivity add-ins are appended, so those are never marked as common.
             FindCommonInstallation(installations);
 
-            {
-                var connectivityDetector = new ConnectivityAddInDetector();
-                installations.AddRange(connectivityDetector.Detect());
+            var connectivityDetector = new ConnectivityAddInDetector();
+            installations.AddRange(connectivityDetector.Detect());
 
-                Logger.Instance.Write("Detection finished");
-                return installations;
-            }
+            Logger.Instance.Write("Detection finished");
+            return installations;
         }
 
         /// <summary>
@@ -104,8 +102,7 @@ namespace ALMUninstaller
             try
             {
                 Logger.Instance.Write("Detecting {0} {1}", detector.ProductName, detector.Version);
-                IList<Installation> detectionResult = detector.Detect();
-                installations.AddRange(detectionResult);
+                installations.AddRange(detector.Detect());
             }
             catch (Exception e)
             {
@@ -118,7 +115,7 @@ namespace ALMUninstaller
         public void Uninstall(List<Installation> installations, bool cleanup)
         {
             Logger.Instance.Write("Uninstall started");
-            Uninstall((IList<Installation>)installations);
+            Uninstall(installations);
             if (cleanup)
             {
                 Cleanup();
@@ -153,7 +150,7 @@ namespace ALMUninstaller
 
                 // "Unknown Version" is sent to the default uninstaller even if a matching key
                 // existed.
-                if (installation.Version != "Unknown Version" &&
+                if (installation.Version != Installation.UNKNOWN_VERSION &&
                     m_uninstallers.TryGetValue(installation.Version, out uninstaller))
                 {
                     Uninstall(installation, uninstaller);
@@ -178,7 +175,7 @@ namespace ALMUninstaller
             var loaderDetector = new LoaderDetector();
             cleanupInstallions.AddRange(explorerDetector.Detect());
             cleanupInstallions.AddRange(loaderDetector.Detect());
-            Uninstall((IList<Installation>)cleanupInstallions);
+            Uninstall(cleanupInstallions);
             RegistryHandler.CleanRegistry();
             FileHandler.CleanFolders();
             Logger.Instance.Write("Cleanup finished");
