@@ -149,15 +149,15 @@ namespace ALMUninstaller.Handlers
         {
             string url = string.Empty;
             const string key = @"SOFTWARE\Microsoft\Code Store Database\Distribution Units\{FCADE536-93F5-4577-80A3-E7C32FAC4C7D}\DownloadInformation";
-            RegistryKey fcadeKey = Registry.LocalMachine.OpenSubKey(key);
-            if (fcadeKey != null)
+            RegistryKey downloadInformationKey = Registry.LocalMachine.OpenSubKey(key);
+            if (downloadInformationKey != null)
             {
-                string codebase = (string)fcadeKey.GetValue("CODEBASE");
+                string codebase = (string)downloadInformationKey.GetValue("CODEBASE");
                 if (!string.IsNullOrEmpty(codebase))
                 {
                     url = SystemUtil.GetHostFromFullUrl(codebase);
                 }
-                fcadeKey.Close();
+                downloadInformationKey.Close();
             }
             return url;
         }
@@ -197,11 +197,10 @@ namespace ALMUninstaller.Handlers
         {
             // try get parent
             int index = key.Name.IndexOf(@"\", StringComparison.Ordinal);
-            int index2 = key.Name.LastIndexOf(@"\", StringComparison.Ordinal);
+            int lastIndex = key.Name.LastIndexOf(@"\", StringComparison.Ordinal);
 
-            string subKey = key.Name.Substring(index + 1, index2 - index);
-            RegistryKey parent = GetHive(key).OpenSubKey(subKey, RegistryKeyPermissionCheck.ReadWriteSubTree);
-            return parent ?? null;
+            string subKey = key.Name.Substring(index + 1, lastIndex - index);
+            return GetHive(key).OpenSubKey(subKey, RegistryKeyPermissionCheck.ReadWriteSubTree);
         }
 
         /// <summary>
